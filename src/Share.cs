@@ -1,0 +1,42 @@
+using UnityEngine;
+
+public class Share : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+
+	/// <summary>
+	/// Android only: needs the plugin class in the app; gets its static instance and starts
+	/// sharing.
+	/// </summary>
+	public static void share(){
+		AndroidJavaClass _refPlugins = new AndroidJavaClass ("com.drasadex.commandostrike.Plugins");
+		AndroidJavaObject _objPlugins = _refPlugins.CallStatic<AndroidJavaObject> ("instance");
+		_objPlugins.Call ("ShareOnClick");
+	}
+
+	public static void leadBolt(){
+		// The LeadBolt wrapper is constructed with the current Unity activity.
+		AndroidJavaClass _refPlugins = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
+		AndroidJavaObject _objPlugins = _refPlugins.GetStatic<AndroidJavaObject> ("currentActivity");
+		// The using block disposes the wrapper's Java reference once loadAd returns.
+		using (AndroidJavaObject _conreaterObj = new AndroidJavaObject ("com.unity.wrapper.LeadBoltUnity" , _objPlugins)) {
+			_conreaterObj.Call ("loadAd" , "YOUR_LEADBOLT_AD_ID");
+		}
+	}
+
+	public static void leadBoltWall(){
+		AndroidJavaClass _refPlugins = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
+		AndroidJavaObject _objPlugins = _refPlugins.GetStatic<AndroidJavaObject> ("currentActivity");
+		using (AndroidJavaObject _conreaterObj = new AndroidJavaObject ("com.unity.wrapper.LeadBoltUnity" , _objPlugins)) {
+			_conreaterObj.Call ("loadAd" , "YOUR_LEADBOLT_WALL_AD_ID");
+		}
+	}
+}
