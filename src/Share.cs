@@ -12,6 +12,11 @@ public class Share : MonoBehaviour {
 	
 	}
 
+	// The main menu's Share button sends this message.
+	void CallToShareMethod(){
+		share();
+	}
+
 	/// <summary>
 	/// Android only: needs the plugin class in the app; gets its static instance and starts
 	/// sharing.
