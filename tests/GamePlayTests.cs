@@ -27,10 +27,9 @@ public class GamePlayTests {
 	public void AStageWithAllThreeKindsWaitsForTheWholeWaveAndCompletesOnlyAtItsTotal() {
 		Play p = new Play(5).Do("GamePlayUI Gun_4");
 		Assert.Equal(new[] { 3, 1, 1 }, new[] { p.Count("shown: Enemy("), p.Count("shown: Tank("), p.Count("shown: Helicopter(") });
-		p.Shoot("Tank").Shoot("Helicopter").Do("wait 1.1");
-		KillSoldiers(p, 2);
+		KillSoldiers(p.Shoot("Tank"), 3);
 		Assert.Equal(3, p.Count("shown: Enemy("));
-		KillSoldiers(p, 1);
+		p.Shoot("Helicopter").Do("wait 1.1");
 		Assert.Equal(new[] { 6, 2, 1 }, new[] { p.Count("shown: Enemy("), p.Count("shown: Tank("), p.Count("shown: Helicopter(") });
 		KillSoldiers(p, 3);
 		Assert.Equal(0, p.Count("shown: MoveToNextStage"));
@@ -41,7 +40,13 @@ public class GamePlayTests {
 
 	[Fact]
 	public void SoldiersRunAtThePlayerStopTenUnitsAwayAndFireWithBloodAndSound() {
-		Play p = new Play(1).Do("wait 20");
+		Play p = new Play(1);
+		bool flashed = false;
+		for (int i = 0; i < 640; i++) {
+			Host.Step();
+			flashed |= Host.Objects.Any(g => g.name == "MuzzleFlash" && g.transform.parent.gameObject.name == "Enemy(Clone)");
+		}
+		Assert.True(flashed);
 		Vector3 player = GameObject.Find("Player").transform.position;
 		Assert.All(Host.Objects.Where(g => g.name == "Enemy(Clone)"), g => Assert.InRange(Vector3.Distance(g.transform.position, player), 9.8f, 10f));
 		int shots = p.Count("blends in Fire_standing");
@@ -55,6 +60,7 @@ public class GamePlayTests {
 	public void DamageToThePlayerTakesTwoPointsAtMostOnceInFourSeconds() {
 		Play p = new Play(1).Do("GamePlayManager DamageToPlayer", "GamePlayManager DamageToPlayer", "wait 3.9");
 		Assert.Equal(98f, Play.UI.playerHealth);
+		Assert.Equal(0.98f, Play.Get<UISlider>("HealthSlider").value);
 		Assert.Equal(2, p.Count("shown: PlayerBloodSplatter(Clone)"));
 		p.Do("GamePlayManager DamageToPlayer", "wait 0.05");
 		Assert.Equal(98f, Play.UI.playerHealth);
