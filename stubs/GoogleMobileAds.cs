@@ -11,5 +11,5 @@ namespace GoogleMobileAds.Api {
 public class GoogleMobileAdsImplement : MonoBehaviour {
 	GoogleMobileAds.Api.InterstitialAd interstitial = new GoogleMobileAds.Api.InterstitialAd();
 
-	public void ShowInterstitial() { Host.Print("ads: interstitial asked for, " + (interstitial.IsLoaded() ? "shown" : "none loaded")); }
+	public void ShowInterstitial() { Host.Print("ads: interstitial asked for, " + (interstitial.IsLoaded() ? "shown" : "none shown")); }
 }
