@@ -111,6 +111,8 @@ public class EnemyMovement : MonoBehaviour {
 			if(enemyAnim!=null){
 				enemyAnim.Play("Daying_on_belt");
 			}
+			base.CancelInvoke("Fire");
+			base.CancelInvoke("AttackOnPlayer");
 			AddNPCDiedCounter();
 			// The 3.16 s delay lets the death animation finish before the object is removed.
 			Destroy(gameObject,3.16f);
@@ -126,6 +128,8 @@ public class EnemyMovement : MonoBehaviour {
 			if(enemyAnim!=null){
 				enemyAnim.Play("Daying_on_back");
 			}
+			base.CancelInvoke("Fire");
+			base.CancelInvoke("AttackOnPlayer");
 			AddNPCDiedCounter();
 			base.CancelInvoke("GenerateHeadShotText");
 			// The banner is delayed 0.1 s and skipped while one named "hstxt" exists, which keeps

@@ -54,6 +54,13 @@ public class GamePlayTests {
 		Assert.Equal(shots, p.Count("shown: PlayerBloodSplatter(Clone)"));
 		Assert.Equal(shots, p.Count("sound: playerDamage"));
 		Assert.True(Play.UI.playerHealth < 100 && Play.UI.playerHealth % 2 == 0);
+		int damage = p.Count("sound: playerDamage");
+		foreach (GameObject body in Host.Objects.Where(g => g.name == "Body").ToList()) {
+			Camera.main.transform.LookAt(body.transform);
+			p.Do("GamePlayUI FireBtn");
+		}
+		p.Do("wait 3.1");
+		Assert.Equal(damage, p.Count("sound: playerDamage"));
 	}
 
 	[Fact]
