@@ -25,13 +25,15 @@ public class SettingsMenu : MonoBehaviour {
 			PlayerPrefs.SetFloat("Music" , 1);
 		}
 
-		sound_slider.value = PlayerPrefs.GetFloat ("Sound", 1);
-		music_slider.value = PlayerPrefs.GetFloat ("Music", 1);
+		soundVal = PlayerPrefs.GetFloat ("Sound", 1);
+		musicVal = PlayerPrefs.GetFloat ("Music", 1);
+		sound_slider.value = soundVal;
+		music_slider.value = musicVal;
 	}
 	
 	/// <summary>
-	/// Every frame pushes soundVal and musicVal into the sliders and prefs; they change only in the
-	/// BtnPressed handlers.
+	/// Every frame pushes soundVal and musicVal into the sliders and prefs; after Start reads them
+	/// from the prefs, they change only in the BtnPressed handlers.
 	/// </summary>
 	void Update () {
 		sound_slider.value = soundVal;
