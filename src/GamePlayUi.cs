@@ -174,8 +174,8 @@ public class GamePlayUI : MonoBehaviour
             }
         }
         // The F key is a keyboard path to the same shoot-and-hit logic as FireBtn, and it fires
-        // every frame while the key is held.
-        if (Input.GetKey(KeyCode.F))
+        // every frame while the key is held, unless the game is paused or over.
+        if (Input.GetKey(KeyCode.F) && !isGamePaused && !isGameOver)
         {
             if (_refGunHanddle != null)
             {
@@ -190,6 +190,10 @@ public class GamePlayUI : MonoBehaviour
 	
 	public void PauseBtn()
 	{
+        if (isGamePaused)
+        {
+            return;
+        }
         isGamePaused = true;
         // The pause menu appears after a 0.8 s delay. timeScale is forced to 1 first, otherwise
         // the WaitForSeconds would never finish while time is stopped.
