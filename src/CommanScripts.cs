@@ -19,7 +19,6 @@ public class CommanScripts : MonoBehaviour {
 
 	void Update () {
 	
-		;
 	}
 	
 	public void ResumeButtonPressed(){

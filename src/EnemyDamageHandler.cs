@@ -13,7 +13,6 @@ public class EnemyDamageHandler : MonoBehaviour {
 	// Update is called once per frame.
 	void Update () {
 		
-		;
 	}
 	
 	/// <summary>

@@ -61,13 +61,13 @@ public class EnemyMovement : MonoBehaviour {
 	//!Attack Some Time With A Given Enemy
 	private bool isStartsAtacking	=	false;
 	void AttackOnPlayer(){
-		base.CancelInvoke("Fire");
+		CancelInvoke("Fire");
 		enemyAnim.Stop("Run");
 		if(enemyAnim!=null)
 		enemyAnim.Blend("Combat_mode");
 		// A random 3 to 5 second delay keeps enemies from firing in sync.
 		float _attackTime	=	Random.Range(3f,5f);
-		base.Invoke("Fire",_attackTime);
+		Invoke("Fire",_attackTime);
 		
 	}
 	
@@ -80,10 +80,10 @@ public class EnemyMovement : MonoBehaviour {
 			enemyAnim.Blend("Fire_standing");
 		}
 		MuzzleFlash();
-		base.CancelInvoke("AttackOnPlayer");
+		CancelInvoke("AttackOnPlayer");
 		// Fire and AttackOnPlayer call each other through Invoke, giving one shot every 4.09 to
 		// 6.09 seconds.
-		base.Invoke("AttackOnPlayer",1.09f);
+		Invoke("AttackOnPlayer",1.09f);
 	}
 	
 	//!Enemy Bullet Fire
@@ -92,11 +92,11 @@ public class EnemyMovement : MonoBehaviour {
 		if(fireCount < 3){
 			muzzleFlash.SetActive(true);
 			fireCount++;
-			base.CancelInvoke("MuzzleFlash");
-			base.Invoke("MuzzleFlash",0.2f);
+			CancelInvoke("MuzzleFlash");
+			Invoke("MuzzleFlash",0.2f);
 		}else{
 			if(fireCount >= 3){
-				base.CancelInvoke("MuzzleFlash");
+				CancelInvoke("MuzzleFlash");
 				fireCount	=	0;
 			}
 		}
@@ -111,8 +111,8 @@ public class EnemyMovement : MonoBehaviour {
 			if(enemyAnim!=null){
 				enemyAnim.Play("Daying_on_belt");
 			}
-			base.CancelInvoke("Fire");
-			base.CancelInvoke("AttackOnPlayer");
+			CancelInvoke("Fire");
+			CancelInvoke("AttackOnPlayer");
 			AddNPCDiedCounter();
 			// The 3.16 s delay lets the death animation finish before the object is removed.
 			Destroy(gameObject,3.16f);
@@ -128,13 +128,13 @@ public class EnemyMovement : MonoBehaviour {
 			if(enemyAnim!=null){
 				enemyAnim.Play("Daying_on_back");
 			}
-			base.CancelInvoke("Fire");
-			base.CancelInvoke("AttackOnPlayer");
+			CancelInvoke("Fire");
+			CancelInvoke("AttackOnPlayer");
 			AddNPCDiedCounter();
-			base.CancelInvoke("GenerateHeadShotText");
+			CancelInvoke("GenerateHeadShotText");
 			// The banner is delayed 0.1 s and skipped while one named "hstxt" exists, which keeps
 			// one banner per burst.
-			base.Invoke("GenerateHeadShotText",0.1f);
+			Invoke("GenerateHeadShotText",0.1f);
 			Destroy(gameObject,1.07f);
 		}
 	}
