@@ -126,7 +126,7 @@ public class GamePlayManager : MonoBehaviour {
 		// Soldier waves are three per wave, so stage 10 with 12 soldiers gives 12 / 3 = 4 waves,
 		// and stages 1 to 6 give 6 / 3 = 2. Tank and helicopter counts do not affect this, so any
 		// of them left after the last wave are never spawned.
-		waveCount = enemiesInEachStage[selectedLevel] / 3;
+		waveCount = enemiesInEachStage[selectedLevel] / enemyInEachWave;
 		generatedEnemies = 0;
 		generatedHelicopters = 0;
 		generatedTanks = 0;
@@ -298,7 +298,7 @@ public class GamePlayManager : MonoBehaviour {
 						// The spawn point's local position and rotation are used as world
 						// placement. This only matches the editor placement when those points have
 						// no moved parent.
-						GameObject go = Instantiate(enemyPrefab, stage_1_enemies[generatedEnemies].transform.localPosition, stage_1_enemies[generatedEnemies].transform.localRotation) as GameObject;
+						Instantiate(enemyPrefab, stage_1_enemies[generatedEnemies].transform.localPosition, stage_1_enemies[generatedEnemies].transform.localRotation);
 						generatedEnemies++;
 					}
 				}
@@ -308,7 +308,7 @@ public class GamePlayManager : MonoBehaviour {
 				{
 					for (var i = 0; i < tanksInEachWave; i++)
 					{
-						GameObject go = Instantiate(tanksPrefab, stage_1_tanks[generatedTanks].transform.localPosition, stage_1_tanks[generatedTanks].transform.localRotation) as GameObject;
+						Instantiate(tanksPrefab, stage_1_tanks[generatedTanks].transform.localPosition, stage_1_tanks[generatedTanks].transform.localRotation);
 						generatedTanks++;
 					}
 				}
@@ -317,7 +317,7 @@ public class GamePlayManager : MonoBehaviour {
 				{
 					for (var i = 0; i < helicoptersInEachWave; i++)
 					{
-						GameObject go = Instantiate(helicopterPrefab, stage_1_helicopters[generatedHelicopters].transform.localPosition, stage_1_helicopters[generatedHelicopters].transform.localRotation) as GameObject;
+						Instantiate(helicopterPrefab, stage_1_helicopters[generatedHelicopters].transform.localPosition, stage_1_helicopters[generatedHelicopters].transform.localRotation);
 						generatedHelicopters++;
 					}
 				}
@@ -328,7 +328,7 @@ public class GamePlayManager : MonoBehaviour {
 				{                             
 					for (int i = 0; i < enemyInEachWave; i++)
 					{
-						GameObject go = Instantiate(enemyPrefab, stage_2_enemies[generatedEnemies].transform.localPosition, stage_2_enemies[generatedEnemies].transform.localRotation) as GameObject;
+						Instantiate(enemyPrefab, stage_2_enemies[generatedEnemies].transform.localPosition, stage_2_enemies[generatedEnemies].transform.localRotation);
 						generatedEnemies++;
 					}
 				}
@@ -336,7 +336,7 @@ public class GamePlayManager : MonoBehaviour {
 				{
 					for (var i = 0; i < tanksInEachWave; i++)
 					{
-						GameObject go = Instantiate(tanksPrefab, stage_2_tanks[generatedTanks].transform.localPosition, stage_2_tanks[generatedTanks].transform.localRotation) as GameObject;
+						Instantiate(tanksPrefab, stage_2_tanks[generatedTanks].transform.localPosition, stage_2_tanks[generatedTanks].transform.localRotation);
 						generatedTanks++;
 					}
 				}
@@ -344,7 +344,7 @@ public class GamePlayManager : MonoBehaviour {
 				{
 					for (var i = 0; i < helicoptersInEachWave; i++)
 					{
-						GameObject go = Instantiate(helicopterPrefab, stage_2_helicopters[generatedHelicopters].transform.localPosition, stage_2_helicopters[generatedHelicopters].transform.localRotation) as GameObject;
+						Instantiate(helicopterPrefab, stage_2_helicopters[generatedHelicopters].transform.localPosition, stage_2_helicopters[generatedHelicopters].transform.localRotation);
 						generatedHelicopters++;
 					}
 				}
@@ -355,7 +355,7 @@ public class GamePlayManager : MonoBehaviour {
 				{                             
 					for (int i = 0; i < enemyInEachWave; i++)
 					{
-						GameObject go = Instantiate(enemyPrefab, stage_3_enemies[generatedEnemies].transform.localPosition, stage_3_enemies[generatedEnemies].transform.localRotation) as GameObject;
+						Instantiate(enemyPrefab, stage_3_enemies[generatedEnemies].transform.localPosition, stage_3_enemies[generatedEnemies].transform.localRotation);
 						generatedEnemies++;
 					}
 				}
@@ -363,7 +363,7 @@ public class GamePlayManager : MonoBehaviour {
 				{
 					for (var i = 0; i < tanksInEachWave; i++)
 					{
-						GameObject go = Instantiate(tanksPrefab, stage_3_tanks[generatedTanks].transform.localPosition, stage_3_tanks[generatedTanks].transform.localRotation) as GameObject;
+						Instantiate(tanksPrefab, stage_3_tanks[generatedTanks].transform.localPosition, stage_3_tanks[generatedTanks].transform.localRotation);
 						generatedTanks++;
 					}
 				}
@@ -371,7 +371,7 @@ public class GamePlayManager : MonoBehaviour {
 				{
 					for (var i = 0; i < helicoptersInEachWave; i++)
 					{
-						GameObject go = Instantiate(helicopterPrefab, stage_3_helicopters[generatedHelicopters].transform.localPosition, stage_3_helicopters[generatedHelicopters].transform.localRotation) as GameObject;
+						Instantiate(helicopterPrefab, stage_3_helicopters[generatedHelicopters].transform.localPosition, stage_3_helicopters[generatedHelicopters].transform.localRotation);
 						generatedHelicopters++;
 					}
 				}
@@ -382,7 +382,7 @@ public class GamePlayManager : MonoBehaviour {
 				{                             
 					for (int i = 0; i < enemyInEachWave; i++)
 					{
-						GameObject go = Instantiate(enemyPrefab, stage_4_enemies[generatedEnemies].transform.localPosition, stage_4_enemies[generatedEnemies].transform.localRotation) as GameObject;
+						Instantiate(enemyPrefab, stage_4_enemies[generatedEnemies].transform.localPosition, stage_4_enemies[generatedEnemies].transform.localRotation);
 						generatedEnemies++;
 					}
 				}
@@ -390,7 +390,7 @@ public class GamePlayManager : MonoBehaviour {
 				{
 					for (var i = 0; i < tanksInEachWave; i++)
 					{
-						GameObject go = Instantiate(tanksPrefab, stage_4_tanks[generatedTanks].transform.localPosition, stage_4_tanks[generatedTanks].transform.localRotation) as GameObject;
+						Instantiate(tanksPrefab, stage_4_tanks[generatedTanks].transform.localPosition, stage_4_tanks[generatedTanks].transform.localRotation);
 						generatedTanks++;
 					}
 				}
@@ -398,7 +398,7 @@ public class GamePlayManager : MonoBehaviour {
 				{
 					for (var i = 0; i < helicoptersInEachWave; i++)
 					{
-						GameObject go = Instantiate(helicopterPrefab, stage_4_helicopters[generatedHelicopters].transform.localPosition, stage_4_helicopters[generatedHelicopters].transform.localRotation) as GameObject;
+						Instantiate(helicopterPrefab, stage_4_helicopters[generatedHelicopters].transform.localPosition, stage_4_helicopters[generatedHelicopters].transform.localRotation);
 						generatedHelicopters++;
 					}
 				}
@@ -409,7 +409,7 @@ public class GamePlayManager : MonoBehaviour {
 				{                             
 					for (int i = 0; i < enemyInEachWave; i++)
 					{
-						GameObject go = Instantiate(enemyPrefab, stage_5_enemies[generatedEnemies].transform.localPosition, stage_5_enemies[generatedEnemies].transform.localRotation) as GameObject;
+						Instantiate(enemyPrefab, stage_5_enemies[generatedEnemies].transform.localPosition, stage_5_enemies[generatedEnemies].transform.localRotation);
 						generatedEnemies++;
 					}
 				}
@@ -417,7 +417,7 @@ public class GamePlayManager : MonoBehaviour {
 				{
 					for (var i = 0; i < tanksInEachWave; i++)
 					{
-						GameObject go = Instantiate(tanksPrefab, stage_5_tanks[generatedTanks].transform.localPosition, stage_5_tanks[generatedTanks].transform.localRotation) as GameObject;
+						Instantiate(tanksPrefab, stage_5_tanks[generatedTanks].transform.localPosition, stage_5_tanks[generatedTanks].transform.localRotation);
 						generatedTanks++;
 					}
 				}
@@ -425,7 +425,7 @@ public class GamePlayManager : MonoBehaviour {
 				{
 					for (var i = 0; i < helicoptersInEachWave; i++)
 					{
-						GameObject go = Instantiate(helicopterPrefab, stage_5_helicopters[generatedHelicopters].transform.localPosition, stage_5_helicopters[generatedHelicopters].transform.localRotation) as GameObject;
+						Instantiate(helicopterPrefab, stage_5_helicopters[generatedHelicopters].transform.localPosition, stage_5_helicopters[generatedHelicopters].transform.localRotation);
 						generatedHelicopters++;
 					}
 				}
@@ -436,7 +436,7 @@ public class GamePlayManager : MonoBehaviour {
 				{                             
 					for (int i = 0; i < enemyInEachWave; i++)
 					{
-						GameObject go = Instantiate(enemyPrefab, stage_6_enemies[generatedEnemies].transform.localPosition, stage_6_enemies[generatedEnemies].transform.localRotation) as GameObject;
+						Instantiate(enemyPrefab, stage_6_enemies[generatedEnemies].transform.localPosition, stage_6_enemies[generatedEnemies].transform.localRotation);
 						generatedEnemies++;
 					}
 				}
@@ -444,7 +444,7 @@ public class GamePlayManager : MonoBehaviour {
 				{
 					for (var i = 0; i < tanksInEachWave; i++)
 					{
-						GameObject go = Instantiate(tanksPrefab, stage_6_tanks[generatedTanks].transform.localPosition, stage_6_tanks[generatedTanks].transform.localRotation) as GameObject;
+						Instantiate(tanksPrefab, stage_6_tanks[generatedTanks].transform.localPosition, stage_6_tanks[generatedTanks].transform.localRotation);
 						generatedTanks++;
 					}
 				}
@@ -452,7 +452,7 @@ public class GamePlayManager : MonoBehaviour {
 				{
 					for (var i = 0; i < helicoptersInEachWave; i++)
 					{
-						GameObject go = Instantiate(helicopterPrefab, stage_6_helicopters[generatedHelicopters].transform.localPosition, stage_6_helicopters[generatedHelicopters].transform.localRotation) as GameObject;
+						Instantiate(helicopterPrefab, stage_6_helicopters[generatedHelicopters].transform.localPosition, stage_6_helicopters[generatedHelicopters].transform.localRotation);
 						generatedHelicopters++;
 					}
 				}
@@ -463,7 +463,7 @@ public class GamePlayManager : MonoBehaviour {
 				{                             
 					for (int i = 0; i < enemyInEachWave; i++)
 					{
-						GameObject go = Instantiate(enemyPrefab, stage_7_enemies[generatedEnemies].transform.localPosition, stage_7_enemies[generatedEnemies].transform.localRotation) as GameObject;
+						Instantiate(enemyPrefab, stage_7_enemies[generatedEnemies].transform.localPosition, stage_7_enemies[generatedEnemies].transform.localRotation);
 						generatedEnemies++;
 					}
 				}
@@ -471,7 +471,7 @@ public class GamePlayManager : MonoBehaviour {
 				{
 					for (var i = 0; i < tanksInEachWave; i++)
 					{
-						GameObject go = Instantiate(tanksPrefab, stage_7_tanks[generatedTanks].transform.localPosition, stage_7_tanks[generatedTanks].transform.localRotation) as GameObject;
+						Instantiate(tanksPrefab, stage_7_tanks[generatedTanks].transform.localPosition, stage_7_tanks[generatedTanks].transform.localRotation);
 						generatedTanks++;
 					}
 				}
@@ -479,7 +479,7 @@ public class GamePlayManager : MonoBehaviour {
 				{
 					for (var i = 0; i < helicoptersInEachWave; i++)
 					{
-						GameObject go = Instantiate(helicopterPrefab, stage_7_helicopters[generatedHelicopters].transform.localPosition, stage_7_helicopters[generatedHelicopters].transform.localRotation) as GameObject;
+						Instantiate(helicopterPrefab, stage_7_helicopters[generatedHelicopters].transform.localPosition, stage_7_helicopters[generatedHelicopters].transform.localRotation);
 						generatedHelicopters++;
 					}
 				}
@@ -490,7 +490,7 @@ public class GamePlayManager : MonoBehaviour {
 				{                             
 					for (int i = 0; i < enemyInEachWave; i++)
 					{
-						GameObject go = Instantiate(enemyPrefab, stage_8_enemies[generatedEnemies].transform.localPosition, stage_8_enemies[generatedEnemies].transform.localRotation) as GameObject;
+						Instantiate(enemyPrefab, stage_8_enemies[generatedEnemies].transform.localPosition, stage_8_enemies[generatedEnemies].transform.localRotation);
 						generatedEnemies++;
 					}
 				}
@@ -498,7 +498,7 @@ public class GamePlayManager : MonoBehaviour {
 				{
 					for (var i = 0; i < tanksInEachWave; i++)
 					{
-						GameObject go = Instantiate(tanksPrefab, stage_8_tanks[generatedTanks].transform.localPosition, stage_8_tanks[generatedTanks].transform.localRotation) as GameObject;
+						Instantiate(tanksPrefab, stage_8_tanks[generatedTanks].transform.localPosition, stage_8_tanks[generatedTanks].transform.localRotation);
 						generatedTanks++;
 					}
 				}
@@ -506,7 +506,7 @@ public class GamePlayManager : MonoBehaviour {
 				{
 					for (var i = 0; i < helicoptersInEachWave; i++)
 					{
-						GameObject go = Instantiate(helicopterPrefab, stage_8_helicopters[generatedHelicopters].transform.localPosition, stage_8_helicopters[generatedHelicopters].transform.localRotation) as GameObject;
+						Instantiate(helicopterPrefab, stage_8_helicopters[generatedHelicopters].transform.localPosition, stage_8_helicopters[generatedHelicopters].transform.localRotation);
 						generatedHelicopters++;
 					}
 				}
@@ -517,7 +517,7 @@ public class GamePlayManager : MonoBehaviour {
 				{                             
 					for (int i = 0; i < enemyInEachWave; i++)
 					{
-						GameObject go = Instantiate(enemyPrefab, stage_9_enemies[generatedEnemies].transform.localPosition, stage_9_enemies[generatedEnemies].transform.localRotation) as GameObject;
+						Instantiate(enemyPrefab, stage_9_enemies[generatedEnemies].transform.localPosition, stage_9_enemies[generatedEnemies].transform.localRotation);
 						generatedEnemies++;
 					}
 				}
@@ -525,7 +525,7 @@ public class GamePlayManager : MonoBehaviour {
 				{
 					for (var i = 0; i < tanksInEachWave; i++)
 					{
-						GameObject go = Instantiate(tanksPrefab, stage_9_tanks[generatedTanks].transform.localPosition, stage_9_tanks[generatedTanks].transform.localRotation) as GameObject;
+						Instantiate(tanksPrefab, stage_9_tanks[generatedTanks].transform.localPosition, stage_9_tanks[generatedTanks].transform.localRotation);
 						generatedTanks++;
 					}
 				}
@@ -533,7 +533,7 @@ public class GamePlayManager : MonoBehaviour {
 				{
 					for (var i = 0; i < helicoptersInEachWave; i++)
 					{
-						GameObject go = Instantiate(helicopterPrefab, stage_9_helicopters[generatedHelicopters].transform.localPosition, stage_9_helicopters[generatedHelicopters].transform.localRotation) as GameObject;
+						Instantiate(helicopterPrefab, stage_9_helicopters[generatedHelicopters].transform.localPosition, stage_9_helicopters[generatedHelicopters].transform.localRotation);
 						generatedHelicopters++;
 					}
 				}
@@ -544,7 +544,7 @@ public class GamePlayManager : MonoBehaviour {
 				{                             
 					for (int i = 0; i < enemyInEachWave; i++)
 					{
-						GameObject go = Instantiate(enemyPrefab, stage_10_enemies[generatedEnemies].transform.localPosition, stage_10_enemies[generatedEnemies].transform.localRotation) as GameObject;
+						Instantiate(enemyPrefab, stage_10_enemies[generatedEnemies].transform.localPosition, stage_10_enemies[generatedEnemies].transform.localRotation);
 						generatedEnemies++;
 					}
 				}
@@ -552,7 +552,7 @@ public class GamePlayManager : MonoBehaviour {
 				{
 					for (var i = 0; i < tanksInEachWave; i++)
 					{
-						GameObject go = Instantiate(tanksPrefab, stage_10_tanks[generatedTanks].transform.localPosition, stage_10_tanks[generatedTanks].transform.localRotation) as GameObject;
+						Instantiate(tanksPrefab, stage_10_tanks[generatedTanks].transform.localPosition, stage_10_tanks[generatedTanks].transform.localRotation);
 						generatedTanks++;
 					}
 				}
@@ -560,7 +560,7 @@ public class GamePlayManager : MonoBehaviour {
 				{
 					for (var i = 0; i < helicoptersInEachWave; i++)
 					{
-						GameObject go = Instantiate(helicopterPrefab, stage_10_helicopters[generatedHelicopters].transform.localPosition, stage_10_helicopters[generatedHelicopters].transform.localRotation) as GameObject;
+						Instantiate(helicopterPrefab, stage_10_helicopters[generatedHelicopters].transform.localPosition, stage_10_helicopters[generatedHelicopters].transform.localRotation);
 						generatedHelicopters++;
 					}
 				}
