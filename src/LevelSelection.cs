@@ -51,7 +51,7 @@ public class LevelSelection : MonoBehaviour {
 
         if (_soundManger == null)
         {
-            if ((!FindObjectOfType<SoundManager>()) == false)
+            if (FindObjectOfType<SoundManager>())
             {
                 _soundManger = FindObjectOfType<SoundManager>();
             }

@@ -31,7 +31,7 @@ public class MainMenuUI : MonoBehaviour
 		
         if (_soundManger == null)
         {
-            if ((!FindObjectOfType<SoundManager>()) == false)
+            if (FindObjectOfType<SoundManager>())
             {
                 _soundManger = FindObjectOfType<SoundManager>();
             }
