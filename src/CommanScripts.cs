@@ -53,12 +53,12 @@ public class CommanScripts : MonoBehaviour {
 	/// The code selects the action: 1 resumes, 2 reloads the current level, 3 loads "Menu". Any
 	/// other value only plays the click sound.
 	/// </summary>
-	IEnumerator BehaveAccordingToNature(int temp){
+	IEnumerator BehaveAccordingToNature(int action){
 		
 		Play_ClickBtn();
 		
 		//!Resume Button Pressed
-		if(temp == 1){
+		if(action == 1){
 			
 			// WaitForSeconds runs on scaled time, so this wait only ends if the pause left
 			// Time.timeScale above zero.
@@ -71,7 +71,7 @@ public class CommanScripts : MonoBehaviour {
 		}
 
 		//!Replay Button
-		if(temp == 2){
+		if(action == 2){
 			
 			LoadLoadingScreen();
 			// The short wait lets the loading screen show before the blocking level load.
@@ -83,7 +83,7 @@ public class CommanScripts : MonoBehaviour {
 		}
 
 		//!Home Button Pressed
-		if(temp == 3){
+		if(action == 3){
 			
 			LoadLoadingScreen();
 			yield return new WaitForSeconds(0.1f);

@@ -29,17 +29,17 @@ public class ExitMenuUI : MonoBehaviour {
 		StartCoroutine(BehaveAccordingToNature(2));
 	}
 	
-	IEnumerator BehaveAccordingToNature(int temp){	
+	IEnumerator BehaveAccordingToNature(int action){	
 			
 			Play_ClickBtn();
 			
-			if(temp == 1)
+			if(action == 1)
 			{
 				yield return new WaitForSeconds(0.1f);
 				// The short delay lets the click sound play before quitting.
 				Application.Quit();
 			}
-			if(temp == 2)
+			if(action == 2)
 			{
 				// Cancelling rebuilds the main menu under the NGUI root, then removes this dialog.
 				GameObject mainMenu = Instantiate(Resources.Load("MainMenu"),new Vector3(0,0,0),Quaternion.Euler(0,0,0)) as GameObject;

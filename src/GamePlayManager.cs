@@ -51,20 +51,20 @@ public class GamePlayManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// temp 1 means a soldier, 2 a tank and 3 a helicopter. Any other value counts nothing but
+	/// npcType 1 means a soldier, 2 a tank and 3 a helicopter. Any other value counts nothing but
 	/// still runs the wave and completion checks.
 	/// </summary>
-	public void NPCKilled(int temp)
+	public void NPCKilled(int npcType)
 	{
-		if (temp == 1)
+		if (npcType == 1)
 		{
 			enemyDied++;
 		}
-		else if (temp == 2)
+		else if (npcType == 2)
 		{
 			tanksDied++;
 		}
-		else if (temp == 3)
+		else if (npcType == 3)
 		{
 			heliDied++;
 		}

@@ -314,9 +314,9 @@ public class GamePlayUI : MonoBehaviour
 	/// saves the choice under "SelectedGun". The gun handler takes a 0-based index, hence
 	/// selectedGun - 1.
 	/// </summary>
-	void ChangeWeapon(int temp)
+	void ChangeWeapon(int gun)
 	{
-        selectedGun = temp;
+        selectedGun = gun;
         if (_refGunHanddle != null)
         {
             _refGunHanddle.SwitchGun(selectedGun - 1);
@@ -378,16 +378,16 @@ public class GamePlayUI : MonoBehaviour
 	}
 
     /// <summary>
-    /// Only temp == 1, the pause path, spawns anything; other values just play the click and reset
-    /// timeScale.
+    /// Only action == 1, the pause path, spawns anything; other values just play the click and
+    /// reset timeScale.
     /// </summary>
-    IEnumerator BehaveAccordingToNature( int temp)
+    IEnumerator BehaveAccordingToNature( int action)
     {
         Play_ClickBtn();
 
         Time.timeScale = 1;
 
-        if (temp == 1)
+        if (action == 1)
         {
             yield return new WaitForSeconds(.8f);
 

@@ -67,19 +67,19 @@ public class LevelSelection : MonoBehaviour {
         }
     }
 
-    public void LevelClicked(int temp)
+    public void LevelClicked(int levelNumber)
     {
         Play_ClickBtn();
 
-        // temp indexes levelBtns directly, so a level number at or beyond the array length throws.
-        if (unlockedLevels >= temp)
+        // levelNumber indexes levelBtns directly, so one at or beyond the array length throws.
+        if (unlockedLevels >= levelNumber)
         {
-            PlayerPrefs.SetInt("SelectedLevels", temp);
+            PlayerPrefs.SetInt("SelectedLevels", levelNumber);
 
-            levelBtns[temp].normalSprite = "level_box";
-            levelBtns[temp].hoverSprite = "level_box1";
-            levelBtns[temp].pressedSprite = "level_box1";
-            levelBtns[temp].disabledSprite = "level_box1";
+            levelBtns[levelNumber].normalSprite = "level_box";
+            levelBtns[levelNumber].hoverSprite = "level_box1";
+            levelBtns[levelNumber].pressedSprite = "level_box1";
+            levelBtns[levelNumber].disabledSprite = "level_box1";
 
             var goClone = Instantiate(Resources.Load("LoadingScreen"), new Vector3(0, 0, 0), Quaternion.Euler(0, 0, 0)) as GameObject;
             goClone.transform.parent = FindObjectOfType<UIRoot>().gameObject.transform;
@@ -96,15 +96,15 @@ public class LevelSelection : MonoBehaviour {
         }
         else
         {
-            levelBtns[temp].normalSprite = "level_box_locked";
-            levelBtns[temp].hoverSprite = "level_box_locked1";
-            levelBtns[temp].pressedSprite = "level_box_locked1";
-            levelBtns[temp].disabledSprite = "level_box_locked1";
+            levelBtns[levelNumber].normalSprite = "level_box_locked";
+            levelBtns[levelNumber].hoverSprite = "level_box_locked1";
+            levelBtns[levelNumber].pressedSprite = "level_box_locked1";
+            levelBtns[levelNumber].disabledSprite = "level_box_locked1";
 
             var goClone = Instantiate(Resources.Load("LevelLocked"), new Vector3(0, 0, 0), Quaternion.Euler(0, 0, 0)) as GameObject;
             // The locked notice is parented to an object named "Level_" plus the number, which
             // must exist, and it is removed after 0.8 s.
-            goClone.transform.parent = GameObject.Find("Level_" + temp).transform;
+            goClone.transform.parent = GameObject.Find("Level_" + levelNumber).transform;
             goClone.transform.localScale = new Vector3(1f, 1f, 1f);
             goClone.transform.localPosition = new Vector3(0f, 0f, 0f);
 
@@ -126,11 +126,11 @@ public class LevelSelection : MonoBehaviour {
     }
 	
 	
-	   IEnumerator BehaveAccordingToNature( int temp)
+	   IEnumerator BehaveAccordingToNature( int action)
     {
         Play_ClickBtn();
 
-        if (temp == 1)
+        if (action == 1)
         {
            
 

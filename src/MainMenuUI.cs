@@ -178,11 +178,11 @@ public class MainMenuUI : MonoBehaviour
     /// Codes: 1 level select, 2 settings, 3 exit, 4 rate, 5 more games, 6 share. Codes 1-3 replace
     /// this menu with a prefab and then destroy it.
     /// </summary>
-    IEnumerator BehaveAccordingToNature(int temp)
+    IEnumerator BehaveAccordingToNature(int action)
     {
         Play_ClickBtn();
 		
-		if( temp == 1 )
+		if( action == 1 )
 		{
 			// Plays the button tweens, then waits 1 s so the out-animation finishes before level
 			// selection replaces the menu.
@@ -209,7 +209,7 @@ public class MainMenuUI : MonoBehaviour
             yield return new WaitForSeconds(.2f);
 		}
 
-        if (temp == 2)
+        if (action == 2)
         {
            
 
@@ -230,7 +230,7 @@ public class MainMenuUI : MonoBehaviour
             Resources.UnloadUnusedAssets();
         }
 		
-		if (temp == 3)
+		if (action == 3)
         {
            
 
@@ -249,7 +249,7 @@ public class MainMenuUI : MonoBehaviour
 
         }
 		
-		if (temp == 4)
+		if (action == 4)
         {
            
 
@@ -258,7 +258,7 @@ public class MainMenuUI : MonoBehaviour
             Application.OpenURL("https://play.google.com/store/apps/details?id=com.example.shooter");
         }
 		
-		if (temp == 5)
+		if (action == 5)
         {
           
 
@@ -268,7 +268,7 @@ public class MainMenuUI : MonoBehaviour
 
         }
 
-        if (temp == 6)
+        if (action == 6)
         {
            
             

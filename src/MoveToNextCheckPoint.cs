@@ -67,9 +67,9 @@ public class MoveToNextCheckPoint : MonoBehaviour {
 	/// <summary>
 	/// 1 is next checkpoint, 2 restart, 3 main menu.
 	/// </summary>
-	IEnumerator BehaveAccordingToNature(int temp){
+	IEnumerator BehaveAccordingToNature(int action){
 		Play_ClickBtn ();
-		if (temp == 1) {
+		if (action == 1) {
 			// WaitForSeconds uses scaled time, so this only elapses while timeScale is above zero.
 			yield return new WaitForSeconds (0.3f);
 			Time.timeScale = 1;
@@ -83,14 +83,14 @@ public class MoveToNextCheckPoint : MonoBehaviour {
 			Destroy(gameObject);
 			Application.LoadLevel(Application.loadedLevel);
 		}
-		if (temp == 2) {
+		if (action == 2) {
 			yield return new WaitForSeconds (0.3f);
 			Time.timeScale = 1;
 			PlayerPrefs.SetInt("SelectedLevels" , PlayerPrefs.GetInt("SelectedLevels" , 1));
 			Destroy(gameObject);
 			Application.LoadLevel(Application.loadedLevel);
 		}
-		if (temp == 3) {
+		if (action == 3) {
 			// Shown before the delay so it covers the wait.
 			LoadLoadingScreen();
 			yield return new WaitForSeconds (0.3f);

@@ -67,9 +67,9 @@ public class SettingsMenu : MonoBehaviour {
 		StartCoroutine(BehaveAccordingToNature(3));
 	}
 
-	IEnumerator BehaveAccordingToNature(int temp){
+	IEnumerator BehaveAccordingToNature(int action){
 		Play_ClickBtn ();
-		if (temp == 3) {
+		if (action == 3) {
 			// The main menu is parented under UIRoot before this panel is destroyed.
 			GameObject mainMenu = Instantiate (Resources.Load ("MainMenu"), new Vector3 (0, 0, 0), Quaternion.Euler (0, 0, 0)) as GameObject;
 			mainMenu.transform.parent = FindObjectOfType<UIRoot> ().gameObject.transform;
