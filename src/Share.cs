@@ -29,19 +29,19 @@ public class Share : MonoBehaviour {
 
 	public static void leadBolt(){
 		// The LeadBolt wrapper is constructed with the current Unity activity.
-		AndroidJavaClass _refPlugins = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject _objPlugins = _refPlugins.GetStatic<AndroidJavaObject> ("currentActivity");
+		AndroidJavaClass _unityPlayer = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
+		AndroidJavaObject _currentActivity = _unityPlayer.GetStatic<AndroidJavaObject> ("currentActivity");
 		// The using block disposes the wrapper's Java reference once loadAd returns.
-		using (AndroidJavaObject _conreaterObj = new AndroidJavaObject ("com.unity.wrapper.LeadBoltUnity" , _objPlugins)) {
-			_conreaterObj.Call ("loadAd" , "YOUR_LEADBOLT_AD_ID");
+		using (AndroidJavaObject _leadBolt = new AndroidJavaObject ("com.unity.wrapper.LeadBoltUnity" , _currentActivity)) {
+			_leadBolt.Call ("loadAd" , "YOUR_LEADBOLT_AD_ID");
 		}
 	}
 
 	public static void leadBoltWall(){
-		AndroidJavaClass _refPlugins = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject _objPlugins = _refPlugins.GetStatic<AndroidJavaObject> ("currentActivity");
-		using (AndroidJavaObject _conreaterObj = new AndroidJavaObject ("com.unity.wrapper.LeadBoltUnity" , _objPlugins)) {
-			_conreaterObj.Call ("loadAd" , "YOUR_LEADBOLT_WALL_AD_ID");
+		AndroidJavaClass _unityPlayer = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
+		AndroidJavaObject _currentActivity = _unityPlayer.GetStatic<AndroidJavaObject> ("currentActivity");
+		using (AndroidJavaObject _leadBolt = new AndroidJavaObject ("com.unity.wrapper.LeadBoltUnity" , _currentActivity)) {
+			_leadBolt.Call ("loadAd" , "YOUR_LEADBOLT_WALL_AD_ID");
 		}
 	}
 }

@@ -5,11 +5,11 @@ public class ShowMuzzleEffect : MonoBehaviour {
 	public TweenRotation _machineGun;
 
 	public void Gun1_MuzzleEffect(){
-		Invoke ("A" , 0.02f);
+		Invoke ("ShowMuzzle" , 0.02f);
 	}
 
 	public void Gun2_MuzzleEffect(){
-		Invoke("A" , 0.02f);
+		Invoke("ShowMuzzle" , 0.02f);
 	}
 
 	public void Gun3_MuzzleEffect(){
@@ -19,20 +19,20 @@ public class ShowMuzzleEffect : MonoBehaviour {
 			// the first call.
 			Invoke("DisableMachineGUnRotation" , 1);
 		}
-		Invoke ("A" , 0.02f);
-		Invoke ("A" , 0.03f);
-		Invoke ("A" , 0.03f);
+		Invoke ("ShowMuzzle" , 0.02f);
+		Invoke ("ShowMuzzle" , 0.03f);
+		Invoke ("ShowMuzzle" , 0.03f);
 	}
 	
 	public void Gun4_MuzzleEffect(){
-		Invoke ("A" , 0.02f);
-		Invoke ("A" , 0.04f);
+		Invoke ("ShowMuzzle" , 0.02f);
+		Invoke ("ShowMuzzle" , 0.04f);
 	}
 
 	/// <summary>
 	/// Only switches the muzzle on; nothing here switches it off.
 	/// </summary>
-	private void A(){
+	private void ShowMuzzle(){
 		_refMuzzle.SetActive (true);
 	}
 

@@ -15,13 +15,13 @@ public class TankAndHeliDamage : MonoBehaviour {
 
 	public void TankDamage(){
 		if (_refGamePlayUI != null) {
-			int tempgunSelect = _refGamePlayUI.selectedGun;
+			int selectedGun = _refGamePlayUI.selectedGun;
 			// Guns 1 to 3 take one point per hit, so 100 hits; gun 4 empties health at once; other
 			// guns do nothing.
-			if(tempgunSelect == 1 || tempgunSelect == 2 || tempgunSelect == 3){
+			if(selectedGun == 1 || selectedGun == 2 || selectedGun == 3){
 				tankHealth = tankHealth - 1f;
 			}
-			if(tempgunSelect == 4){
+			if(selectedGun == 4){
 				tankHealth = 0;
 			}
 			// Health stays at zero, so each further hit calls the destroyer again.
@@ -36,11 +36,11 @@ public class TankAndHeliDamage : MonoBehaviour {
 
 	public void HelicopterDamage(){
 		if (_refGamePlayUI != null) {
-			int tempgunSelect = _refGamePlayUI.selectedGun;
-			if(tempgunSelect == 1 || tempgunSelect == 2 || tempgunSelect == 3){
+			int selectedGun = _refGamePlayUI.selectedGun;
+			if(selectedGun == 1 || selectedGun == 2 || selectedGun == 3){
 				HeliHealth = HeliHealth - 1f;
 			}
-			if(tempgunSelect == 4){
+			if(selectedGun == 4){
 				HeliHealth = 0;
 			}
 			if(HeliHealth <= 0){
